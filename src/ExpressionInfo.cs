@@ -7,7 +7,7 @@ namespace FusionSharp
 	/// Expressions get a single int argument, and that same value is passed to every parameter
 	/// read.
 	/// </summary>
-	public unsafe delegate int ExpressionCallback(LPRDATA* rdPtr, int param1);
+	public unsafe delegate nint ExpressionCallback(LPRDATA* rdPtr, int param1);
 
 	public enum ExpParamType : short
 	{

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace FusionSharp
@@ -55,6 +56,15 @@ public struct headerObject
     public unsafe void* hoCurrentParam;		// Valide uniquement pendant les evenements des objets / entre deux conditions
     public int hoOffsetToWindows;
     public int hoIdentifier;
+}
+
+/// <summary>
+/// The saved area under an object: the pixel data and the rectangle it came from.
+/// </summary>
+public struct saveRect
+{
+    unsafe byte* pData;
+    RECT rc;
 }
 
 /// <summary>
@@ -206,6 +216,62 @@ public struct runHeader2
     //  Diverses procédures TRAP d'exécution
     unsafe void* rh2LoopTraceProc;	// Appellé après chaque event
     unsafe void* rh2EventTraceProc;	// Appelle avant chaque event
+}
+
+public struct runHeader3
+{
+    ushort rh3Graine;
+    ushort rh3Free;
+    int rh3DisplayX;
+    int rh3DisplayY;
+    int rh3CurrentMenu;
+    int rh3WindowSx;
+    int rh3WindowSy;
+    short rh3CollisionCount;
+    byte rh3DoStop;
+    byte rh3Scrolling;
+    int rh3Panic;
+    int rh3PanicBase;
+    int rh3PanicPile;
+    int rh3XMinimum;
+    int rh3YMinimum;
+    int rh3XMaximum;
+    int rh3YMaximum;
+    int rh3XMinimumKill;
+    int rh3YMinimumKill;
+    int rh3XMaximumKill;
+    int rh3YMaximumKill;
+}
+
+/// <summary>
+/// Only the head of the runtime's block, up to the routine table that the SDK calls; nothing reads
+/// past it, so the rest is left out.
+/// </summary>
+public struct runHeader4
+{
+    unsafe kpj* rh4KpxJumps;
+    short rh4KpxNumOfWindowProcs;
+    short rh4Free;
+    rh4WindowProcTable rh4KpxWindowProc;
+    public rh4FunctionTable rh4KpxFunctions;
+}
+
+/// <summary>
+/// 96 pointer-sized entries, so that 64-bit addresses fit.
+/// </summary>
+[InlineArray(96)]
+public struct rh4WindowProcTable
+{
+    FusionBullshit_FunctionPointer entry;
+}
+
+/// <summary>
+/// 32 pointer-sized runtime routines, indexed by routine number.
+/// </summary>
+[InlineArray(32)]
+public struct rh4FunctionTable
+{
+    FusionBullshit_FunctionPointer entry;
 }
 
 /// <summary>
@@ -480,6 +546,21 @@ public struct LPRH
 /// </summary>
 public struct HWND
 { public unsafe int* dataInside; };
+
+/// <summary>
+/// Only ever used behind pointers, so they need no fields.
+/// </summary>
+public struct CRunFrame
+{
+};
+
+public struct cSurface
+{
+};
+
+public struct CDebugger
+{
+};
 
 public struct LPEDATA
 {

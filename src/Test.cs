@@ -138,7 +138,7 @@ namespace FusionSharp
 		/// The first parameter must be read with the First call and every later one with the Next
 		/// call, in declaration order.
 		/// </summary>
-		public static int Expression_wrapper(LPRDATA* i, int x)
+		public static nint Expression_wrapper(LPRDATA* i, int x)
 		{
 			float p1 = SDK.CNC_GetFirstExpressionParameterFloat(i, x);
 			float p2 = SDK.CNC_GetNextExpressionParameterFloat(i, x);
@@ -166,7 +166,7 @@ namespace FusionSharp
 			infosPointer[6] = (short)0;
 		}
 
-		public static int Expression2_wrapper(LPRDATA* i, int x)
+		public static nint Expression2_wrapper(LPRDATA* i, int x)
 		{
 			string p1 = SDK.CNC_GetFirstExpressionParameterString(i, x);
 			string p2 = SDK.CNC_GetNextExpressionParameterString(i, x);
@@ -192,7 +192,7 @@ namespace FusionSharp
 			infosPointer[6] = (short)0;
 		}
 
-		public static int Expression3_wrapper(LPRDATA* i, int x)
+		public static nint Expression3_wrapper(LPRDATA* i, int x)
 		{
 			string p1 = SDK.CNC_GetFirstExpressionParameterString(i, x);
 			SDK.ReturnString(i);
