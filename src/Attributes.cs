@@ -20,16 +20,22 @@ namespace FusionSharp
 
 	public class ConditionAttribute : ACEAttribute
 	{
-		public ConditionAttribute(string menuName, string editorName) : base(menuName, editorName) { }
+		public ConditionAttribute(string menuName, string editorName) : base(menuName, editorName)
+		{
+		}
 	}
 
 	public class ActionAttribute : ACEAttribute
 	{
-		public ActionAttribute(string menuName, string editorName) : base(menuName, editorName) { }
+		public ActionAttribute(string menuName, string editorName) : base(menuName, editorName)
+		{
+		}
 	}
 
 	public class ExpressionAttribute : ACEAttribute
 	{
-		public ExpressionAttribute(string menuName, string editorName) : base(menuName, editorName) { }
+		public ExpressionAttribute(string menuName, string editorName) : base(menuName, editorName)
+		{
+		}
 	}
 }
