@@ -25,7 +25,9 @@ namespace FusionSharp
 				{
 					var attribute = method.GetCustomAttribute<ACEAttribute>();
 					if (attribute == null)
+					{
 						continue;
+					}
 					var wrapper = type.GetMethod(method.Name + "_wrapper");
 					var parameters = method.GetParameters().Skip(1).Select(p => p.ParameterType).ToArray();
 					if (attribute is ConditionAttribute)
@@ -89,7 +91,9 @@ namespace FusionSharp
 			var addresses = callbacks.Select(callback => Marshal.GetFunctionPointerForDelegate(callback)).ToArray();
 			var table = (nint*)Marshal.AllocHGlobal(addresses.Length * sizeof(nint));
 			for (int i = 0; i < addresses.Length; i++)
+			{
 				table[i] = addresses[i];
+			}
 			return (int*)table;
 		}
 	}

@@ -26,8 +26,12 @@ namespace FusionSharp
 			if (args.Length == 0)
 			{
 				foreach (var kind in kinds)
+				{
 					foreach (var info in kind.Value)
+					{
 						Console.WriteLine(Describe(kind.Key, info));
+					}
+				}
 				return 0;
 			}
 			var list = kinds.GetValueOrDefault(args[0]);
@@ -69,11 +73,17 @@ namespace FusionSharp
 				var routine = (delegate* unmanaged[Stdcall]<LPRDATA*, int, nint>)((nint*)infos.expressions)[code];
 				nint result = routine(&rdata, 0);
 				if ((rdata.rHo.hoFlags & 0x8000) != 0)
+				{
 					Console.WriteLine(Marshal.PtrToStringAnsi(result));
+				}
 				else if ((rdata.rHo.hoFlags & 0x4000) != 0)
+				{
 					Console.WriteLine(BitConverter.Int32BitsToSingle((int)result).ToString(CultureInfo.InvariantCulture));
+				}
 				else
+				{
 					Console.WriteLine((int)result);
+				}
 			}
 			return 0;
 		}
@@ -86,7 +96,9 @@ namespace FusionSharp
 			short* table = (short*)info.EventInfo;
 			var types = new List<string>();
 			for (int i = 0; i < table[2]; i++)
+			{
 				types.Add(kind == "expression" ? ((ExpParamType)table[3 + i]).ToString() : ((ParamType)table[3 + i]).ToString());
+			}
 			string line = $"{kind} {info.Code}: {info.MenuName} | {info.EditorName} | ({string.Join(", ", types)})";
 			return kind == "expression" ? line + " -> " + (ExpReturnType)table[1] : line;
 		}
@@ -98,9 +110,13 @@ namespace FusionSharp
 		{
 			string value = values[next++];
 			if (type == 1)
+			{
 				return Marshal.StringToHGlobalAnsi(value);
+			}
 			if (type == 2)
+			{
 				return BitConverter.SingleToInt32Bits(float.Parse(value, CultureInfo.InvariantCulture));
+			}
 			return int.Parse(value, CultureInfo.InvariantCulture);
 		}
 
