@@ -47,13 +47,13 @@ namespace FusionSharp
 
 		/// <summary>
 		/// The string parameters are read one after another from the runtime in order, so swapping
-		/// these two calls swaps p1 and p2; x and y are not used.
+		/// these two calls swaps p1 and p2; param1 and param2 are not used.
 		/// </summary>
-		public static int Condition_wrapper(LPRDATA* i, int x, int y)
+		public static int Condition_wrapper(LPRDATA* rdPtr, int param1, int param2)
 		{
-			string p1 = SDK.CNC_GetStringParameter(i);
-			string p2 = SDK.CNC_GetStringParameter(i);
-			var r = Condition(i, p1, p2);
+			string p1 = SDK.CNC_GetStringParameter(rdPtr);
+			string p2 = SDK.CNC_GetStringParameter(rdPtr);
+			var r = Condition(rdPtr, p1, p2);
 			// The runtime takes a condition result as an int, so true maps to 1 and false to 0.
 			return r ? 1 : 0;
 		}
@@ -80,13 +80,13 @@ namespace FusionSharp
 			infosPointer[6] = (short)0;
 		}
 
-		public static int Condition1_wrapper(LPRDATA* i, int x, int y)
+		public static int Condition1_wrapper(LPRDATA* rdPtr, int param1, int param2)
 		{
 			// The reads must follow the parameter order, an int first and then a float; the infos
 			// table lists both as Expression.
-			int p1 = SDK.CNC_GetIntParameter(i);
-			float p2 = SDK.CNC_GetFloatParameter(i);
-			var r = Condition1(i, p1, p2);
+			int p1 = SDK.CNC_GetIntParameter(rdPtr);
+			float p2 = SDK.CNC_GetFloatParameter(rdPtr);
+			var r = Condition1(rdPtr, p1, p2);
 			return r ? 1 : 0;
 		}
 
@@ -111,10 +111,10 @@ namespace FusionSharp
 		/// <summary>
 		/// Actions return nothing to the runtime; the 0 only fills the short return type.
 		/// </summary>
-		public static short Action_wrapper(LPRDATA* i, int x, int y)
+		public static short Action_wrapper(LPRDATA* rdPtr, int param1, int param2)
 		{
-			string p1 = SDK.CNC_GetStringParameter(i);
-			Action(i, p1);
+			string p1 = SDK.CNC_GetStringParameter(rdPtr);
+			Action(rdPtr, p1);
 			return 0;
 		}
 
@@ -138,14 +138,14 @@ namespace FusionSharp
 		/// The first parameter must be read with the First call and every later one with the Next
 		/// call, in declaration order.
 		/// </summary>
-		public static nint Expression_wrapper(LPRDATA* i, int x)
+		public static nint Expression_wrapper(LPRDATA* rdPtr, int param1)
 		{
-			float p1 = SDK.CNC_GetFirstExpressionParameterFloat(i, x);
-			float p2 = SDK.CNC_GetNextExpressionParameterFloat(i, x);
+			float p1 = SDK.CNC_GetFirstExpressionParameterFloat(rdPtr, param1);
+			float p2 = SDK.CNC_GetNextExpressionParameterFloat(rdPtr, param1);
 			// The return type is set on the runtime before the value goes out, and the float
 			// result is passed back as an int through ToInt.
-			SDK.ReturnFloat(i);
-			return SDK.ToInt(Expression(i, p1, p2));
+			SDK.ReturnFloat(rdPtr);
+			return SDK.ToInt(Expression(rdPtr, p1, p2));
 		}
 
 		public static short* Expression_infos;
@@ -166,14 +166,14 @@ namespace FusionSharp
 			infosPointer[6] = (short)0;
 		}
 
-		public static nint Expression2_wrapper(LPRDATA* i, int x)
+		public static nint Expression2_wrapper(LPRDATA* rdPtr, int param1)
 		{
-			string p1 = SDK.CNC_GetFirstExpressionParameterString(i, x);
-			string p2 = SDK.CNC_GetNextExpressionParameterString(i, x);
+			string p1 = SDK.CNC_GetFirstExpressionParameterString(rdPtr, param1);
+			string p2 = SDK.CNC_GetNextExpressionParameterString(rdPtr, param1);
 			// String results go back as a pointer from GetStringPtr, after the return type has
 			// been set to string.
-			SDK.ReturnString(i);
-			return SDK.GetStringPtr(Expression2(i, p1, p2));
+			SDK.ReturnString(rdPtr);
+			return SDK.GetStringPtr(Expression2(rdPtr, p1, p2));
 		}
 
 		public static short* Expression2_infos;
@@ -192,11 +192,11 @@ namespace FusionSharp
 			infosPointer[6] = (short)0;
 		}
 
-		public static nint Expression3_wrapper(LPRDATA* i, int x)
+		public static nint Expression3_wrapper(LPRDATA* rdPtr, int param1)
 		{
-			string p1 = SDK.CNC_GetFirstExpressionParameterString(i, x);
-			SDK.ReturnString(i);
-			return SDK.GetStringPtr(Expression3(i, p1));
+			string p1 = SDK.CNC_GetFirstExpressionParameterString(rdPtr, param1);
+			SDK.ReturnString(rdPtr);
+			return SDK.GetStringPtr(Expression3(rdPtr, p1));
 		}
 
 		public static short* Expression3_infos;
