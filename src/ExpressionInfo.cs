@@ -55,7 +55,7 @@ namespace FusionSharp.Builder
 			for (int i = 0; i < ExpParameters.Length; i++)
 			{
 				pointer[3 + i] = (short)ExpParameters[i];
-				pointer[paramCount + 3 + i] = (short)0;
+				pointer[paramCount + 3 + i] = 0;
 			}
 		}
 	}

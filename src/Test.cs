@@ -69,15 +69,15 @@ namespace FusionSharp
 		{
 			Condition_infos = SDK.AllocBytes(14);
 			short* infosPointer = Condition_infos;
-			infosPointer[0] = (short)0;
-			infosPointer[1] = (short)32;
-			infosPointer[2] = (short)2;
+			infosPointer[0] = 0;
+			infosPointer[1] = 32;
+			infosPointer[2] = 2;
 			infosPointer[3] = (short)ParamType.ExpString;
 			// Slots 3 and 4 hold the types and slots 5 and 6 the zeros, so the order in which they
 			// are written does not matter.
-			infosPointer[5] = (short)0;
+			infosPointer[5] = 0;
 			infosPointer[4] = (short)ParamType.ExpString;
-			infosPointer[6] = (short)0;
+			infosPointer[6] = 0;
 		}
 
 		public static int Condition1_wrapper(LPRDATA* rdPtr, int param1, int param2)
@@ -99,13 +99,13 @@ namespace FusionSharp
 			short* infosPointer = Condition1_infos;
 			// Codes are assigned in order within each kind, so this is condition 1 after condition
 			// 0.
-			infosPointer[0] = (short)1;
-			infosPointer[1] = (short)32;
-			infosPointer[2] = (short)2;
+			infosPointer[0] = 1;
+			infosPointer[1] = 32;
+			infosPointer[2] = 2;
 			infosPointer[3] = (short)ParamType.Expression;
-			infosPointer[5] = (short)0;
+			infosPointer[5] = 0;
 			infosPointer[4] = (short)ParamType.Expression;
-			infosPointer[6] = (short)0;
+			infosPointer[6] = 0;
 		}
 
 		/// <summary>
@@ -127,11 +127,11 @@ namespace FusionSharp
 			// zero word.
 			Action_infos = SDK.AllocBytes(10);
 			short* infosPointer = Action_infos;
-			infosPointer[0] = (short)0;
-			infosPointer[1] = (short)32;
-			infosPointer[2] = (short)1;
+			infosPointer[0] = 0;
+			infosPointer[1] = 32;
+			infosPointer[2] = 1;
 			infosPointer[3] = (short)ParamType.ExpString;
-			infosPointer[4] = (short)0;
+			infosPointer[4] = 0;
 		}
 
 		/// <summary>
@@ -155,15 +155,15 @@ namespace FusionSharp
 		{
 			Expression_infos = SDK.AllocBytes(14);
 			short* infosPointer = Expression_infos;
-			infosPointer[0] = (short)0;
+			infosPointer[0] = 0;
 			// The Double return type goes in the flags slot, so a float expression reports itself
 			// as Double here.
 			infosPointer[1] = (short)ExpReturnType.Double;
-			infosPointer[2] = (short)2;
+			infosPointer[2] = 2;
 			infosPointer[3] = (short)ExpParamType.Float;
-			infosPointer[5] = (short)0;
+			infosPointer[5] = 0;
 			infosPointer[4] = (short)ExpParamType.Float;
-			infosPointer[6] = (short)0;
+			infosPointer[6] = 0;
 		}
 
 		public static nint Expression2_wrapper(LPRDATA* rdPtr, int param1)
@@ -183,13 +183,13 @@ namespace FusionSharp
 		{
 			Expression2_infos = SDK.AllocBytes(14);
 			short* infosPointer = Expression2_infos;
-			infosPointer[0] = (short)1;
+			infosPointer[0] = 1;
 			infosPointer[1] = (short)ExpReturnType.String;
-			infosPointer[2] = (short)2;
+			infosPointer[2] = 2;
 			infosPointer[3] = (short)ExpParamType.String;
-			infosPointer[5] = (short)0;
+			infosPointer[5] = 0;
 			infosPointer[4] = (short)ExpParamType.String;
-			infosPointer[6] = (short)0;
+			infosPointer[6] = 0;
 		}
 
 		public static nint Expression3_wrapper(LPRDATA* rdPtr, int param1)
@@ -208,11 +208,11 @@ namespace FusionSharp
 			short* infosPointer = Expression3_infos;
 			// Expression codes count up separately from actions and conditions, so this is
 			// expression 2.
-			infosPointer[0] = (short)2;
+			infosPointer[0] = 2;
 			infosPointer[1] = (short)ExpReturnType.String;
-			infosPointer[2] = (short)1;
+			infosPointer[2] = 1;
 			infosPointer[3] = (short)ExpParamType.String;
-			infosPointer[4] = (short)0;
+			infosPointer[4] = 0;
 		}
 	}
 }

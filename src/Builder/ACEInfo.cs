@@ -39,14 +39,14 @@ namespace FusionSharp.Builder
 			EventInfo = res;
 			short* pointer = (short*)res;
 			res->code = (short)Code;
-			res->flags = (short)32;
+			res->flags = 32;
 			res->nParams = (short)Parameters.Length;
 			for (int i = 0; i < Parameters.Length; i++)
 			{
 				// Parameter types start at short index 3, right after code, flags and nParams; the
 				// zero words follow after all the types.
 				pointer[3 + i] = (short)Parameters[i];
-				pointer[paramCount + 3 + i] = (short)0;
+				pointer[paramCount + 3 + i] = 0;
 			}
 		}
 	}
