@@ -53,9 +53,8 @@ namespace FusionSharp
 		{
 			string p1 = SDK.CNC_GetStringParameter(rdPtr);
 			string p2 = SDK.CNC_GetStringParameter(rdPtr);
-			var r = Condition(rdPtr, p1, p2);
 			// The runtime takes a condition result as an int, so true maps to 1 and false to 0.
-			return r ? 1 : 0;
+			return Condition(rdPtr, p1, p2) ? 1 : 0;
 		}
 
 		public static short* Condition_infos;
@@ -86,8 +85,7 @@ namespace FusionSharp
 			// table lists both as Expression.
 			int p1 = SDK.CNC_GetIntParameter(rdPtr);
 			float p2 = SDK.CNC_GetFloatParameter(rdPtr);
-			var r = Condition1(rdPtr, p1, p2);
-			return r ? 1 : 0;
+			return Condition1(rdPtr, p1, p2) ? 1 : 0;
 		}
 
 		public static short* Condition1_infos;
