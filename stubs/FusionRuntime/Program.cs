@@ -95,12 +95,12 @@ namespace FusionSharp
 		{
 			short* table = (short*)info.EventInfo;
 			var types = new List<string>();
-			for (int i = 0; i < table[2]; i++)
+			for (int i = 0; i < info.EventInfo->nParams; i++)
 			{
 				types.Add(kind == "expression" ? ((ExpParamType)table[3 + i]).ToString() : ((ParamType)table[3 + i]).ToString());
 			}
 			string line = $"{kind} {info.Code}: {info.MenuName} | {info.EditorName} | ({string.Join(", ", types)})";
-			return kind == "expression" ? line + " -> " + (ExpReturnType)table[1] : line;
+			return kind == "expression" ? line + " -> " + (ExpReturnType)info.EventInfo->flags : line;
 		}
 
 		/// <summary>
